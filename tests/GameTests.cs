@@ -107,7 +107,7 @@ public class GameTests
     [Fact]
     public void FightOpensForTheChoice()
     {
-        string o = Fight("wait 2.2");
+        string o = Fight("RightArrow", "wait 2.2");
         Assert.Equal("(2, -3, 0)", GameObject.FindGameObjectWithTag("Player").transform.position.ToString());
         Assert.Equal("(-2, -3, 0)", GameObject.FindGameObjectWithTag("Enemy").transform.position.ToString());
         Assert.Equal("Maduro", Get<Renderer>("Player/Quads/quadHead").material.name);
@@ -149,10 +149,10 @@ public class GameTests
     [Fact]
     public void UnguardedPunchHits()
     {
-        Fight("wait 2.1");
+        Play("wait 2.1", "DownArrow", "wait 1.1", "RightArrow", "wait 1.6", "wait 2.1");
         Get<BrutalidadArtificial>("PlayerEnemy").Move(1, "Idle");
         Assert.Contains("Audio Source: PlayOneShot hit", Then("RightArrow"));
-        Assert.Equal(-0.72f, GameObject.Find("UribebarraDeVida").transform.localScale.x, 3);
+        Assert.Equal(-0.72f, GameObject.Find("MadurobarraDeVida").transform.localScale.x, 3);
         Assert.True(Moves(Then("wait 5"), "Enemy").Distinct().Count() > 1);
     }
 
