@@ -118,16 +118,12 @@ namespace UnityEngine
     public class Renderer : Behaviour
     {
         private Material shown;
+        private bool visible = true;
 
         public override bool enabled
         {
-            get { return base.enabled; }
-            set
-            {
-                if (value != base.enabled)
-                    Say(value ? "shown" : "hidden");
-                base.enabled = value;
-            }
+            get { return visible; }
+            set { Change(ref visible, value, value ? "shown" : "hidden"); }
         }
 
         public Material material
