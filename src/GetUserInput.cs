@@ -25,7 +25,7 @@ public class GetUserInput : MonoBehaviour
         tapTimehold = 0.5f;
         stationaryTimehold = 1;
         dragTreshold = 0.76f;
-        touchActions = new System.Action<Vector2>[]{OnTouchesBegan, OnTouchesMoved, OnTouchesStationary, OnTouchesEnded};
+        touchActions = new System.Action<Vector2>[]{OnTouchesBegan, OnTouchesMoved, OnTouchesStationary, OnTouchesEnded, OnTouchesEnded};
         gestureAction = delegate { NOP(); };
     }
     public virtual void  NOP (){}

@@ -27,7 +27,7 @@ public class GetUserInputIntro : MonoBehaviour
         tapTimehold = 0.5f;
         stationaryTimehold = 1f;
         dragTreshold = 0.16f;
-        touchActions = new Boo.Lang.ICallable[] { new TouchHandler(OnTouchesBegan), new TouchHandler(OnTouchesMoved), new TouchHandler(OnTouchesStationary), new TouchHandler(OnTouchesEnded) };
+        touchActions = new Boo.Lang.ICallable[] { new TouchHandler(OnTouchesBegan), new TouchHandler(OnTouchesMoved), new TouchHandler(OnTouchesStationary), new TouchHandler(OnTouchesEnded), new TouchHandler(OnTouchesEnded) };
         gestureAction = new VoidAction(NOP);
     }
 

@@ -20,10 +20,11 @@ public static class Program
         Application.quit = false;
         Time.time = 0;
         Time.timeScale = 1;
+        Input.touches = new Touch[0];
         Application.LoadLevel(0);
     }
 
-    // KEY [S], wait S, touch X Y [S], drag X1 Y1 X2 Y2, send OBJECT METHOD.
+    // KEY [S], wait S, touch X Y [S], cancel X Y [S], drag X1 Y1 X2 Y2, send OBJECT METHOD.
     public static void Command(string line)
     {
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -35,6 +36,8 @@ public static class Program
             Frames(n[1]);
         else if (numbers && w[0] == "touch" && (w.Length == 3 || w.Length == 4))
             Touch(n[1], n[2], n[1], n[2], TouchPhase.Stationary, w.Length == 4 ? n[3] : 0);
+        else if (numbers && w[0] == "cancel" && (w.Length == 3 || w.Length == 4))
+            Touch(n[1], n[2], n[1], n[2], TouchPhase.Stationary, w.Length == 4 ? n[3] : 0, TouchPhase.Canceled);
         else if (numbers && w[0] == "drag" && w.Length == 5)
             Touch(n[1], n[2], n[3], n[4], TouchPhase.Moved, Time.fixedDeltaTime);
         else if (w.Length == 3 && w[0] == "send" && GameObject.Find(w[1]) != null)
@@ -65,14 +68,14 @@ public static class Program
         Input.up.Clear();
     }
 
-    // One finger: put down (a mouse click too, as Unity's touch-as-mouse), then the middle phase, then lifted.
-    static void Touch(float x1, float y1, float x2, float y2, TouchPhase middle, float seconds)
+    // One finger: put down (a mouse click too, as Unity's touch-as-mouse), then the middle phase, then lifted or cancelled.
+    static void Touch(float x1, float y1, float x2, float y2, TouchPhase middle, float seconds, TouchPhase end = TouchPhase.Ended)
     {
         Input.down.Add(KeyCode.Mouse0);
         Finger(TouchPhase.Began, x1, y1, Time.fixedDeltaTime);
         Input.down.Clear();
         Finger(middle, x2, y2, seconds);
-        Finger(TouchPhase.Ended, x2, y2, Time.fixedDeltaTime);
+        Finger(end, x2, y2, Time.fixedDeltaTime);
         Input.touches = new Touch[0];
     }
 

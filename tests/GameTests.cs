@@ -142,8 +142,8 @@ public class GameTests
     [Fact]
     public void TouchesGuardAndPunch()
     {
-        string o = Fight("touch 400 500 1.5", "touch 400 100 1.5", "touch 400 500", "touch 400 100");
-        Assert.Equal(new[] { "GUp", "Idle", "GDown", "Idle", "AUp", "Idle", "ADown" }, Moves(o, "Player"));
+        string o = Fight("touch 400 500 1.5", "touch 400 100 1.5", "touch 400 500", "touch 400 100", "cancel 400 500 1.5");
+        Assert.Equal(new[] { "GUp", "Idle", "GDown", "Idle", "AUp", "Idle", "ADown", "GUp", "Idle" }, Moves(o, "Player"));
     }
 
     [Fact]
@@ -250,7 +250,7 @@ public class GameTests
     [Fact]
     public void TouchThresholdsOnTheTitle()
     {
-        Play("wait 2.1", "DownArrow", "wait 1.1", "touch 400 300", "drag 100 300 130 300");
+        Play("wait 2.1", "DownArrow", "wait 1.1", "touch 400 300", "cancel 400 300", "drag 100 300 130 300");
         Assert.False(Intro.maduro || Intro.uribe);
         Then("drag 700 300 710 300");
         Assert.True(Intro.uribe);
