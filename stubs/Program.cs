@@ -34,10 +34,8 @@ public static class Program
             numbers &= float.TryParse(w[i], out n[i]);
         if (numbers && w[0] == "wait" && w.Length == 2)
             Frames(n[1]);
-        else if (numbers && w[0] == "touch" && (w.Length == 3 || w.Length == 4))
-            Touch(n[1], n[2], n[1], n[2], TouchPhase.Stationary, w.Length == 4 ? n[3] : 0);
-        else if (numbers && w[0] == "cancel" && (w.Length == 3 || w.Length == 4))
-            Touch(n[1], n[2], n[1], n[2], TouchPhase.Stationary, w.Length == 4 ? n[3] : 0, TouchPhase.Canceled);
+        else if (numbers && (w[0] == "touch" || w[0] == "cancel") && (w.Length == 3 || w.Length == 4))
+            Touch(n[1], n[2], n[1], n[2], TouchPhase.Stationary, w.Length == 4 ? n[3] : 0, w[0] == "cancel" ? TouchPhase.Canceled : TouchPhase.Ended);
         else if (numbers && w[0] == "drag" && w.Length == 5)
             Touch(n[1], n[2], n[3], n[4], TouchPhase.Moved, Time.fixedDeltaTime);
         else if (w.Length == 3 && w[0] == "send" && GameObject.Find(w[1]) != null)
