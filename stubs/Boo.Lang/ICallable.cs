@@ -6,7 +6,3 @@ namespace Boo.Lang
         object Call(object[] args);
     }
 }
-
-namespace Boo.Lang.Runtime
-{
-}
