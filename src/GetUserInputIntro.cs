@@ -41,9 +41,9 @@ public class GetUserInputIntro : MonoBehaviour
 
     public virtual void Awake()
     {
-        float f = Screen.width;
-        float num = Screen.height;
-        screenAspect = f / num;
+        float screenWidth = Screen.width;
+        float screenHeight = Screen.height;
+        screenAspect = screenWidth / screenHeight;
         intro = GameObject.Find("GamePlay Intro").GetComponent<Intro>();
         updateAction = new VoidAction(NOP);
     }
@@ -56,14 +56,14 @@ public class GetUserInputIntro : MonoBehaviour
     public virtual void UpdateUpdate()
     {
         Touch touch = default(Touch);
-        Vector2 vector2 = default(Vector2);
+        Vector2 normalTouch = default(Vector2);
         if (Input.touchCount == 1)
         {
             touch = Input.touches[0];
-            int i = (int)touch.phase;
-            vector2 = NormalizeTouch(touch.position);
-            touchActions[i].Call(new object[] { vector2 });
-            gestureAction.Call(new object[] { vector2 });
+            int phase = (int)touch.phase;
+            normalTouch = NormalizeTouch(touch.position);
+            touchActions[phase].Call(new object[] { normalTouch });
+            gestureAction.Call(new object[] { normalTouch });
         }
         if (Input.GetKeyDown(KeyCode.LeftArrow))
             intro.SelectMaduro();
@@ -105,15 +105,15 @@ public class GetUserInputIntro : MonoBehaviour
 
     public virtual void OnTouchesEnded(Vector2 touch)
     {
-        Vector2 vector2 = (lastTouchBegan - touch);
+        Vector2 deltaTouch = lastTouchBegan - touch;
         iAmDragging = false;
-        if (vector2.SqrMagnitude() < tapTreshold)
+        if (deltaTouch.SqrMagnitude() < tapTreshold)
         {
             gestureAction = new TouchHandler(OnTap);
             lastTouchBegan = Vector2.zero;
         }
         else
-            OnDragEnded(vector2);
+            OnDragEnded(deltaTouch);
     }
 
     public virtual void ForceEndTouch()
