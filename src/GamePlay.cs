@@ -73,10 +73,8 @@ public class GamePlay : MonoBehaviour
     }
     public virtual void  Start()
     {
-        Vector2 pos1 =  new Vector2(2, -3);
-        Vector2 pos2 =  new Vector2(-2, -3);
-        playerObject.transform.position = pos1;
-        enemyObject.transform.position = pos2;
+        playerObject.transform.position = new Vector2(2, -3);
+        enemyObject.transform.position = new Vector2(-2, -3);
 		win.enabled = false;
 		lose.enabled = false;
         brutalidad.StopBrutality();
@@ -217,21 +215,17 @@ public class GamePlay : MonoBehaviour
             playerH.GetComponent<Renderer>().material = mMaduro;
             enemy.GetComponent<Renderer>().material = mUribe;
             enemyH.GetComponent<Renderer>().material = mUribe;
-            float posX = 3.21f;
 			Vector3 posBarra = cabezaU.transform.localPosition;
-            posBarra.x = posBarra.x = posX;
+            posBarra.x = 3.21f;
 			cabezaU.transform.localPosition = posBarra;
-            float posX2 = -3.2f;
 			Vector3 posBarra2 = cabezaM.transform.localPosition;
-            posBarra2.x = posBarra2.x = posX2;
+            posBarra2.x = -3.2f;
 			cabezaM.transform.localPosition = posBarra2;
-            float scaleX = -0.8f;
 			Vector3 scaleBarra = cabezaU.transform.localScale;
-            scaleBarra.x = scaleBarra.x = scaleX;
+            scaleBarra.x = -0.8f;
 			cabezaU.transform.localScale = scaleBarra;
-            float scaleX2 = 0.8f;
 			Vector3 scaleBarra2 = cabezaM.transform.localScale;
-            scaleBarra2.x = scaleBarra2.x = scaleX2;
+            scaleBarra2.x = 0.8f;
 			cabezaM.transform.localScale = scaleBarra2;
         }
         if (Intro.uribe)
@@ -240,21 +234,17 @@ public class GamePlay : MonoBehaviour
             playerH.GetComponent<Renderer>().material = mUribe;
             enemy.GetComponent<Renderer>().material = mMaduro;
             enemyH.GetComponent<Renderer>().material = mMaduro;
-            float posX = -11.21f;
 			Vector3 posBarra = cabezaU.transform.localPosition;
-            posBarra.x = posBarra.x = posX;
+            posBarra.x = -11.21f;
 			cabezaU.transform.localPosition = posBarra;
-            float posX2 = 11.2f;
 			Vector3 posBarra2 = cabezaM.transform.localPosition;
-            posBarra2.x = posBarra2.x = posX2;
+            posBarra2.x = 11.2f;
 			cabezaM.transform.localPosition = posBarra2;
-            float scaleX = 0.8f;
 			Vector3 scaleBarra = cabezaU.transform.localScale;
-            scaleBarra.x = scaleBarra.x = scaleX;
+            scaleBarra.x = 0.8f;
 			cabezaU.transform.localScale = scaleBarra;
-            float scaleX2 = -0.8f;
 			Vector3 scaleBarra2 = cabezaM.transform.localScale;
-            scaleBarra2.x = scaleBarra2.x = scaleX2;
+            scaleBarra2.x = -0.8f;
 			cabezaM.transform.localScale = scaleBarra2;
         }
     }
