@@ -13,8 +13,8 @@ public class GamePlay : MonoBehaviour
     private GameObject enemy;
     private GameObject playerH;
     private GameObject enemyH;
-    private GameObject cabezaU;
-    private GameObject cabezaM;
+    private GameObject barraU;
+    private GameObject barraM;
     private GameObject objectAudio;
     private AudioSource audioAudio;
     private AudioList audioList;
@@ -54,8 +54,8 @@ public class GamePlay : MonoBehaviour
         objectBattleCamp = GameObject.Find("Battle Camp");
         player = GameObject.Find("Player/Quads/quadBody");
         playerH = GameObject.Find("Player/Quads/quadHead");
-		cabezaU = GameObject.Find("UribebarraDeVida");
-		cabezaM = GameObject.Find("MadurobarraDeVida");
+		barraU = GameObject.Find("UribebarraDeVida");
+		barraM = GameObject.Find("MadurobarraDeVida");
         enemy = GameObject.Find("Enemy/Quads/quadBody");
         enemyH = GameObject.Find("Enemy/Quads/quadHead");
         objectListener = GameObject.Find("ScreenCamera");
@@ -215,18 +215,18 @@ public class GamePlay : MonoBehaviour
             playerH.GetComponent<Renderer>().material = mMaduro;
             enemy.GetComponent<Renderer>().material = mUribe;
             enemyH.GetComponent<Renderer>().material = mUribe;
-			Vector3 posBarra = cabezaU.transform.localPosition;
+			Vector3 posBarra = barraU.transform.localPosition;
             posBarra.x = 3.21f;
-			cabezaU.transform.localPosition = posBarra;
-			Vector3 posBarra2 = cabezaM.transform.localPosition;
+			barraU.transform.localPosition = posBarra;
+			Vector3 posBarra2 = barraM.transform.localPosition;
             posBarra2.x = -3.2f;
-			cabezaM.transform.localPosition = posBarra2;
-			Vector3 scaleBarra = cabezaU.transform.localScale;
+			barraM.transform.localPosition = posBarra2;
+			Vector3 scaleBarra = barraU.transform.localScale;
             scaleBarra.x = -0.8f;
-			cabezaU.transform.localScale = scaleBarra;
-			Vector3 scaleBarra2 = cabezaM.transform.localScale;
+			barraU.transform.localScale = scaleBarra;
+			Vector3 scaleBarra2 = barraM.transform.localScale;
             scaleBarra2.x = 0.8f;
-			cabezaM.transform.localScale = scaleBarra2;
+			barraM.transform.localScale = scaleBarra2;
         }
         if (Intro.uribe)
         {
@@ -234,18 +234,18 @@ public class GamePlay : MonoBehaviour
             playerH.GetComponent<Renderer>().material = mUribe;
             enemy.GetComponent<Renderer>().material = mMaduro;
             enemyH.GetComponent<Renderer>().material = mMaduro;
-			Vector3 posBarra = cabezaU.transform.localPosition;
+			Vector3 posBarra = barraU.transform.localPosition;
             posBarra.x = -11.21f;
-			cabezaU.transform.localPosition = posBarra;
-			Vector3 posBarra2 = cabezaM.transform.localPosition;
+			barraU.transform.localPosition = posBarra;
+			Vector3 posBarra2 = barraM.transform.localPosition;
             posBarra2.x = 11.2f;
-			cabezaM.transform.localPosition = posBarra2;
-			Vector3 scaleBarra = cabezaU.transform.localScale;
+			barraM.transform.localPosition = posBarra2;
+			Vector3 scaleBarra = barraU.transform.localScale;
             scaleBarra.x = 0.8f;
-			cabezaU.transform.localScale = scaleBarra;
-			Vector3 scaleBarra2 = cabezaM.transform.localScale;
+			barraU.transform.localScale = scaleBarra;
+			Vector3 scaleBarra2 = barraM.transform.localScale;
             scaleBarra2.x = -0.8f;
-			cabezaM.transform.localScale = scaleBarra2;
+			barraM.transform.localScale = scaleBarra2;
         }
     }
     public virtual System.Collections.IEnumerator  ExitGame()
