@@ -7,10 +7,6 @@ public class DontRotate : MonoBehaviour
     public Transform target;
     private Quaternion q;
 
-    public DontRotate()
-    {
-    }
-
     public virtual void Awake()
     {
         q = Quaternion.identity;
@@ -20,11 +16,7 @@ public class DontRotate : MonoBehaviour
     {
         Vector3 position = transform.position;
         position.x = target.position.x;
-        transform.position = position;
-        position = transform.position;
         position.y = target.position.y;
-        transform.position = position;
-        position = transform.position;
         position.z = target.position.z - 0.1f;
         transform.position = position;
     }
