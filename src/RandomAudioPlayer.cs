@@ -25,7 +25,7 @@ public class RandomAudioPlayer : MonoBehaviour
 
     public virtual void PlayRandomAudio()
     {
-        if (!(Time.timeSinceLevelLoad - lastTime > randomTime))
+        if (Time.timeSinceLevelLoad - lastTime <= randomTime)
             return;
         lastTime = Time.timeSinceLevelLoad;
         clipCounter = (int)UnityEngine.Random.Range(0f, 10f);
